@@ -154,14 +154,13 @@ namespace aldeTec.MathRecognizer
         public virtual void Offset(int x, int y)
         {
             Symbol s;
-            // Children get the full offset, but this symbol's own recognition and strokes move
-            // only vertically.
+            // Children, this symbol's own recognition and its strokes all get the full offset.
             foreach (Symbol ss in Sub._syms) { s = ss; s.Offset(x, y); }
             foreach (Symbol ss in Super._syms) { s = ss; s.Offset(x, y); }
 
-            r.Offset(0, y);
+            r.Offset(x, y);
             foreach (Microsoft.Ink.Stroke st in r.strokes)
-                st.Move(0, y);
+                st.Move(x, y);
         }
         public int Xht { get { return xht; } set { xht = value; } }
         public int Base { get { return bas; } set { bas = value; } }

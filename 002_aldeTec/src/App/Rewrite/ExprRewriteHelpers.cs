@@ -1,12 +1,13 @@
 namespace App.Rewrite {
+  using System;
   using Microsoft.FSharp.Core;
-  using Microsoft.FSharp.Core.OptimizedClosures;
+  using static Microsoft.FSharp.Core.OptimizedClosures;
   using Microsoft.FSharp.Collections;
   using aldeTec.MathExpr;
 
   internal static class ExprRewriteHelpers {
     [System.Serializable]
-    internal class AppendTermsFolder : FastFunc2<FSharpList<ExprFS>, ExprFS, FSharpList<ExprFS>> {
+    internal class AppendTermsFolder : FSharpFunc<FSharpList<ExprFS>, ExprFS, FSharpList<ExprFS>> {
       internal AppendTermsFolder() {
       }
       /// <summary>
@@ -15,24 +16,24 @@ namespace App.Rewrite {
       /// [a; b; c]. Any other term is appended as a single item.
       /// </summary>
       public override FSharpList<ExprFS> Invoke(FSharpList<ExprFS> terms, ExprFS exprfs) {
-        Option<Tuple<ExprFS, FSharpList<ExprFS>, bool>> tupledArg = ExprTransform.nAryOp(exprfs);
+        FSharpOption<Tuple<ExprFS, FSharpList<ExprFS>, bool>> tupledArg = ExprTransform.nAryOp(exprfs);
         if (tupledArg != null) {
-          Option<Unit> nary = ExprTransform.nAry(tupledArg._value.Item1);
+          FSharpOption<Unit> nary = ExprTransform.nAry(tupledArg.Value.Item1);
           // If the third tuple item is true, the term is not spliced, even under an n-ary
           // operator; it is kept whole.
-          if (nary != null && !tupledArg._value.Item3) {
-            FSharpList<ExprFS> subterms = tupledArg._value.Item2;
+          if (nary != null && !tupledArg.Value.Item3) {
+            FSharpList<ExprFS> subterms = tupledArg.Value.Item2;
             // Appending to the end of the accumulator each step copies the accumulator, so
             // flattening costs time quadratic in the number of terms.
-            return ListModule.append<ExprFS>(terms, ListModule.fold<FSharpList<ExprFS>, ExprFS>(this, FSharpList<ExprFS>.uniq_Empty, subterms));
+            return ListModule.Append<ExprFS>(terms, ListModule.Fold<ExprFS, FSharpList<ExprFS>>(this, FSharpList<ExprFS>.Empty, subterms));
           }
         }
-        return ListModule.append<ExprFS>(terms, new FSharpList<ExprFS>._Cons(exprfs, FSharpList<ExprFS>.uniq_Empty));
+        return ListModule.Append<ExprFS>(terms, FSharpList<ExprFS>.Cons(exprfs, FSharpList<ExprFS>.Empty));
       }
     }
 
     [System.Serializable]
-    internal class DivideByFactor : FastFunc<ExprFS, ExprFS> {
+    internal class DivideByFactor : FSharpFunc<ExprFS, ExprFS> {
       public ExprFS factor;
       internal DivideByFactor(ExprFS factor) {
         this.factor = factor;
@@ -43,10 +44,10 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class ContainsExprPredicate : FastFunc<ExprFS, bool> {
+    internal class ContainsExprPredicate : FSharpFunc<ExprFS, bool> {
       public ExprFS expr;
-      public FastFunc<Tuple<ExprFS, ExprFS>, bool> contains;
-      internal ContainsExprPredicate(ExprFS expr, FastFunc<Tuple<ExprFS, ExprFS>, bool> contains) {
+      public FSharpFunc<Tuple<ExprFS, ExprFS>, bool> contains;
+      internal ContainsExprPredicate(ExprFS expr, FSharpFunc<Tuple<ExprFS, ExprFS>, bool> contains) {
         this.expr = expr;
         this.contains = contains;
       }
@@ -58,7 +59,7 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class ContainsSubtermCheck : FastFunc<Tuple<ExprFS, ExprFS>, bool> {
+    internal class ContainsSubtermCheck : FSharpFunc<Tuple<ExprFS, ExprFS>, bool> {
       internal ContainsSubtermCheck() {
       }
       /// <summary>
@@ -74,7 +75,7 @@ namespace App.Rewrite {
         if (expr1.tag == 0) {
           ExprFS._CompositeExprFS composite = (ExprFS._CompositeExprFS)expr1;
           FSharpList<ExprFS> exprs = composite.compositeExprFS2;
-          Option<ExprFS> found = ListModule.tryFind<ExprFS>(new ExprMatchPredicate(this, expr2), exprs);
+          FSharpOption<ExprFS> found = ListModule.TryFind<ExprFS>(new ExprMatchPredicate(this, expr2), exprs);
           return found != null;
         }
         return false;
@@ -82,10 +83,10 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class ExprMatchPredicate : FastFunc<ExprFS, bool> {
-      public FastFunc<Tuple<ExprFS, ExprFS>, bool> contains;
+    internal class ExprMatchPredicate : FSharpFunc<ExprFS, bool> {
+      public FSharpFunc<Tuple<ExprFS, ExprFS>, bool> contains;
       public ExprFS expr;
-      internal ExprMatchPredicate(FastFunc<Tuple<ExprFS, ExprFS>, bool> contains, ExprFS expr) {
+      internal ExprMatchPredicate(FSharpFunc<Tuple<ExprFS, ExprFS>, bool> contains, ExprFS expr) {
         this.contains = contains;
         this.expr = expr;
       }
@@ -95,10 +96,10 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class ExprContainsPredicate : FastFunc<ExprFS, bool> {
+    internal class ExprContainsPredicate : FSharpFunc<ExprFS, bool> {
       public ExprFS expr;
-      public FastFunc<Tuple<ExprFS, ExprFS>, bool> contains;
-      internal ExprContainsPredicate(ExprFS expr, FastFunc<Tuple<ExprFS, ExprFS>, bool> contains) {
+      public FSharpFunc<Tuple<ExprFS, ExprFS>, bool> contains;
+      internal ExprContainsPredicate(ExprFS expr, FSharpFunc<Tuple<ExprFS, ExprFS>, bool> contains) {
         this.expr = expr;
         this.contains = contains;
       }
@@ -108,7 +109,7 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class TopLevelContainsCheck : FastFunc<Tuple<ExprFS, ExprFS>, bool> {
+    internal class TopLevelContainsCheck : FSharpFunc<Tuple<ExprFS, ExprFS>, bool> {
       internal TopLevelContainsCheck() {
       }
       /// <summary>
@@ -123,7 +124,7 @@ namespace App.Rewrite {
         }
         if (expr1.tag == 0) {
           ExprFS._CompositeExprFS composite = (ExprFS._CompositeExprFS)expr1;
-          Option<Unit> nary = ExprTransform.nAry(composite.compositeExprFS1);
+          FSharpOption<Unit> nary = ExprTransform.nAry(composite.compositeExprFS1);
           if (nary != null) {
             FSharpList<ExprFS> exprfslist = ExprTransform.flat(composite.compositeExprFS2);
             if (ExprTransform.containsTop<ExprFS>(exprfslist, expr2)) {
@@ -136,10 +137,10 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class FoundEqualityPredicate<T> : FastFunc<T, bool> {
+    internal class FoundEqualityPredicate<T> : FSharpFunc<T, bool> {
       public T expr;
-      public Ref<bool> found;
-      internal FoundEqualityPredicate(T expr, Ref<bool> found) {
+      public FSharpRef<bool> found;
+      internal FoundEqualityPredicate(T expr, FSharpRef<bool> found) {
         this.expr = expr;
         this.found = found;
       }
@@ -157,7 +158,7 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class EqualityPredicate<T> : FastFunc<T, bool> {
+    internal class EqualityPredicate<T> : FSharpFunc<T, bool> {
       public T expr;
       internal EqualityPredicate(T expr) {
         this.expr = expr;
@@ -168,7 +169,7 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class AppendTermsCollector : FastFunc2<FSharpList<ExprFS>, ExprFS, FSharpList<ExprFS>> {
+    internal class AppendTermsCollector : FSharpFunc<FSharpList<ExprFS>, ExprFS, FSharpList<ExprFS>> {
       internal AppendTermsCollector() {
       }
       /// <summary>
@@ -176,19 +177,19 @@ namespace App.Rewrite {
       /// subterms to ExprTransform.flat.
       /// </summary>
       public override FSharpList<ExprFS> Invoke(FSharpList<ExprFS> terms, ExprFS exprfs) {
-        Option<Tuple<ExprFS, FSharpList<ExprFS>, bool>> tupledArg = ExprTransform.nAryOp(exprfs);
+        FSharpOption<Tuple<ExprFS, FSharpList<ExprFS>, bool>> tupledArg = ExprTransform.nAryOp(exprfs);
         if (tupledArg != null) {
-          Option<Unit> nary = ExprTransform.nAry(tupledArg._value.Item1);
-          if (nary != null && !tupledArg._value.Item3) {
-            FSharpList<ExprFS> subterms = tupledArg._value.Item2;
+          FSharpOption<Unit> nary = ExprTransform.nAry(tupledArg.Value.Item1);
+          if (nary != null && !tupledArg.Value.Item3) {
+            FSharpList<ExprFS> subterms = tupledArg.Value.Item2;
             return Operators.op_Append<ExprFS>(terms, ExprTransform.flat(subterms));
           }
         }
-        return ListModule.append<ExprFS>(terms, new FSharpList<ExprFS>._Cons(exprfs, FSharpList<ExprFS>.uniq_Empty));
+        return ListModule.Append<ExprFS>(terms, FSharpList<ExprFS>.Cons(exprfs, FSharpList<ExprFS>.Empty));
       }
     }
 
-    internal class ExprGrid : FastFunc2<int, int, Expr> {
+    internal class ExprGrid : FSharpFunc<int, int, Expr> {
       public ExprFS[][] arr;
       internal ExprGrid(ExprFS[][] arr) {
         this.arr = arr;
@@ -202,16 +203,16 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class ArrayLengthFunc : FastFunc<ExprFS[], int> {
+    internal class ArrayLengthFunc : FSharpFunc<ExprFS[], int> {
       internal ArrayLengthFunc() {
       }
       public override int Invoke(ExprFS[] array) {
-        return ArrayModule.length<ExprFS>(array);
+        return ArrayModule.Length<ExprFS>(array);
       }
     }
 
     [System.Serializable]
-    internal class ToExprConverter : FastFunc<ExprFS, Expr> {
+    internal class ToExprConverter : FSharpFunc<ExprFS, Expr> {
       internal ToExprConverter() {
       }
       public override Expr Invoke(ExprFS efs) {
@@ -220,7 +221,7 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class TypeFuncSpecializer : TypeFunc {
+    internal class TypeFuncSpecializer : FSharpTypeFunc {
       internal TypeFuncSpecializer() {
       }
       /// <summary>
@@ -233,9 +234,9 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class ExprTupleFirst<T> : FastFunc<Tuple<Expr, T>, Expr> {
-      public TypeFunc Specializer;
-      internal ExprTupleFirst(TypeFunc specializer) {
+    internal class ExprTupleFirst<T> : FSharpFunc<Tuple<Expr, T>, Expr> {
+      public FSharpTypeFunc Specializer;
+      internal ExprTupleFirst(FSharpTypeFunc specializer) {
         Specializer = specializer;
       }
       public override Expr Invoke(Tuple<Expr, T> tupledArg) {
@@ -245,7 +246,7 @@ namespace App.Rewrite {
     }
 
     [System.Serializable]
-    internal class FromExprConverter : FastFunc<Expr, ExprFS> {
+    internal class FromExprConverter : FSharpFunc<Expr, ExprFS> {
       internal FromExprConverter() {
       }
       public override ExprFS Invoke(Expr e) {

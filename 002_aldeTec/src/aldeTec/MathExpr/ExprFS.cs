@@ -16,7 +16,7 @@ namespace aldeTec.MathExpr {
             if (c != 0) { return c; }
             // One F# structural comparer is passed down to every nested list, array and number, so
             // the whole tree is compared the same way.
-            System.Collections.IComparer comparer = LanguagePrimitives.FSharpComparer();
+            System.Collections.IComparer comparer = LanguagePrimitives.GenericComparer;
             switch (this.tag) {
                 case 0:
                 // An unknown tag falls into the composite branch, where the casts throw
@@ -219,11 +219,20 @@ namespace aldeTec.MathExpr {
         }
 
         [System.Diagnostics.DebuggerNonUserCode]
-        public override int GetHashCode() { return GetHashCode(LanguagePrimitives.FSharpEqualityComparer()); }
+        public override int GetHashCode() { return GetHashCode(LanguagePrimitives.GenericEqualityComparer); }
         /// <summary>
         /// Sealed so that no case can change how equality is dispatched. A non-ExprFS argument,
         /// including null, gives false.
         /// </summary>
         public sealed override bool Equals(object obj) { return obj is ExprFS && Equals((ExprFS)obj); }
+        /// <summary>
+        /// Structural: equal exactly when CompareTo gives 0, so equal values also hash alike.
+        /// </summary>
+        public bool Equals(ExprFS obj) { return obj != null && CompareTo(obj) == 0; }
+        public bool Equals(object obj, System.Collections.IEqualityComparer comp) { return obj is ExprFS && Equals((ExprFS)obj); }
+        /// <summary>
+        /// Nested values are compared by CompareTo(ExprFS), which passes its own F# comparer down.
+        /// </summary>
+        public int CompareTo(object obj, System.Collections.IComparer comp) { return CompareTo((ExprFS)obj); }
     }
 }

@@ -1,6 +1,7 @@
 namespace aldeTec.MathExpr
 {
     using System;
+    using System.Collections;
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
@@ -64,8 +65,8 @@ namespace aldeTec.MathExpr
         /// </summary>
         [SpecialName]
         internal object __DebugDisplay() {
-            // A nested FastFunc formatter is built and then applied to this instance.
-            StringBuilder builder = new StringBuilder(ExtraTopLevelOperators.sprintf<FastFunc<ExprFS, string>>(new PrintfFormat<FastFunc<ExprFS, string>, Unit, string, string, string>("%+0.8A")).Invoke(this));
+            // A nested FSharpFunc formatter is built and then applied to this instance.
+            StringBuilder builder = new StringBuilder(ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ExprFS, string>>(new PrintfFormat<FSharpFunc<ExprFS, string>, Unit, string, string>("%+0.8A")).Invoke(this));
             return builder;
         }
 
