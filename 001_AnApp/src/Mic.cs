@@ -9,7 +9,6 @@ using aldeTec.AppLib;
 using System.Windows.Threading;
 using aldeTec.WPFHelp;
 using System.Xml.Serialization;
-using aldeTec.UnicodeNs;
 using aldeTec.MathExpr;
 
 namespace AnApp {
