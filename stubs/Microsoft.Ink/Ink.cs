@@ -16,18 +16,16 @@ namespace Microsoft.Ink
         /// <summary>
         /// A new stroke through the points, with an id unique in this ink.
         /// </summary>
-        public Stroke CreateStroke(Point[] points) { return new Stroke(this, _nextId++, points); }
+        public Stroke CreateStroke(Point[] points) { return new Stroke(_nextId++, points); }
     }
 
     public class Stroke
     {
         readonly Point[] _points;
         public int Id { get; }
-        public Ink Ink { get; }
 
-        internal Stroke(Ink ink, int id, Point[] points)
+        internal Stroke(int id, Point[] points)
         {
-            Ink = ink;
             Id = id;
             _points = (Point[])points.Clone();
         }

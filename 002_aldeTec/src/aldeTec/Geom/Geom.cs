@@ -4,13 +4,12 @@ using System.Windows.Media;
 namespace aldeTec.Geom
 {
     /// <summary>
-    /// A point, interchangeable with WPF's Point.
+    /// A point; a WPF Point converts to it.
     /// </summary>
     public struct Pt
     {
         public double X, Y;
         public Pt(double x, double y) { X = x; Y = y; }
-        public static implicit operator Point(Pt p) { return new Point(p.X, p.Y); }
         public static implicit operator Pt(Point p) { return new Pt(p.X, p.Y); }
     }
 

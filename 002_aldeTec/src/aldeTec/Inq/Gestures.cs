@@ -86,27 +86,38 @@ namespace aldeTec.Inq
     }
 
     /// <summary>
-    /// A caret ^: zoom in by 2 about its apex.
+    /// A caret, ^ or v: zoom by the factor about its apex.
     /// </summary>
-    public class ZoomInCommand : Gesture
+    public abstract class CaretZoomCommand : Gesture
     {
         InqScene _can;
+        bool _up;
+        double _factor;
         Point _apex;
-        public ZoomInCommand(InqScene can) { _can = can; }
-        public override bool Test1(Stroq s) { return CaretTester.IsCaret(s, true, out _apex); }
-        public override void Fire(Stroq[] strokes) { _can.Zoom(2, _apex); }
+        protected CaretZoomCommand(InqScene can, bool up, double factor)
+        {
+            _can = can;
+            _up = up;
+            _factor = factor;
+        }
+        public override bool Test1(Stroq s) { return CaretTester.IsCaret(s, _up, out _apex); }
+        public override void Fire(Stroq[] strokes) { _can.Zoom(_factor, _apex); }
+    }
+
+    /// <summary>
+    /// A caret ^: zoom in by 2 about its apex.
+    /// </summary>
+    public class ZoomInCommand : CaretZoomCommand
+    {
+        public ZoomInCommand(InqScene can) : base(can, true, 2) { }
     }
 
     /// <summary>
     /// A caret v: zoom out by 2 about its apex.
     /// </summary>
-    public class ZoomOutCommand : Gesture
+    public class ZoomOutCommand : CaretZoomCommand
     {
-        InqScene _can;
-        Point _apex;
-        public ZoomOutCommand(InqScene can) { _can = can; }
-        public override bool Test1(Stroq s) { return CaretTester.IsCaret(s, false, out _apex); }
-        public override void Fire(Stroq[] strokes) { _can.Zoom(0.5, _apex); }
+        public ZoomOutCommand(InqScene can) : base(can, false, 0.5) { }
     }
 
     /// <summary>
