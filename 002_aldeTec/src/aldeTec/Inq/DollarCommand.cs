@@ -33,11 +33,11 @@ namespace aldeTec.Inq
             Point[] candidate = Normalize(s.Points);
             double best = 0.8;
             _match = null;
-            foreach (KeyValuePair<string, Point[]> t in Templates)
+            foreach (KeyValuePair<string, Point[]> t in Templates.Where(t => _names.Contains(t.Key)))
             {
                 double distance = Enumerable.Range(0, Samples).Average(i => (candidate[i] - t.Value[i]).Length);
                 double score = 1 - distance / (0.5 * Math.Sqrt(2 * Square * Square));
-                if (_names.Contains(t.Key) && score >= best)
+                if (score >= best)
                 {
                     best = score;
                     _match = t.Key;

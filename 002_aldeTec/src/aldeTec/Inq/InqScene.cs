@@ -14,8 +14,8 @@ using aldeTec.WPFHelp;
 namespace aldeTec.Inq
 {
     /// <summary>
-    /// A canvas that collects pen or mouse strokes, shows them and hands each to its Commands;
-    /// what no gesture takes is kept as ink. Pictures, text and other elements sit beside the ink.
+    /// A canvas that collects pen or mouse strokes, shows them and hands each to its Commands, which
+    /// the page sets in its init(); what no gesture takes is kept as ink. Pictures, text and other elements sit beside the ink.
     /// </summary>
     public class InqScene : Canvas
     {
@@ -75,7 +75,6 @@ namespace aldeTec.Inq
             Children.Add(_ink);
             Children.Add(Feedback.Prompt);
             Children.Add(Feedback.Floatie);
-            Commands = new CommandSet(this);
         }
 
         protected override void OnMouseDown(MouseButtonEventArgs e)
