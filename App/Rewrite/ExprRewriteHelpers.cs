@@ -72,7 +72,7 @@ namespace App.Rewrite {
         if (expr1.Equals(expr2)) {
           return true;
         }
-        if (expr1.tag == 0) {
+        if (expr1.tag == ExprFS.tag_CompositeExprFS) {
           ExprFS._CompositeExprFS composite = (ExprFS._CompositeExprFS)expr1;
           FSharpList<ExprFS> exprs = composite.compositeExprFS2;
           FSharpOption<ExprFS> found = ListModule.TryFind<ExprFS>(new ExprMatchPredicate(this, expr2), exprs);
@@ -122,7 +122,7 @@ namespace App.Rewrite {
         if (expr1.Equals(expr2)) {
           return true;
         }
-        if (expr1.tag == 0) {
+        if (expr1.tag == ExprFS.tag_CompositeExprFS) {
           ExprFS._CompositeExprFS composite = (ExprFS._CompositeExprFS)expr1;
           FSharpOption<Unit> nary = ExprTransform.nAry(composite.compositeExprFS1);
           if (nary != null) {

@@ -18,7 +18,7 @@ namespace aldeTec.MathExpr {
             // the whole tree is compared the same way.
             System.Collections.IComparer comparer = LanguagePrimitives.GenericComparer;
             switch (this.tag) {
-                case 0:
+                case tag_CompositeExprFS:
                 // An unknown tag falls into the composite branch, where the casts throw
                 // InvalidCastException instead of returning a result.
                 default: {
@@ -34,7 +34,7 @@ namespace aldeTec.MathExpr {
                         if (c != 0) return c;
                         return thisx.compositeExprFS3.CompareTo(objx.compositeExprFS3);
                     }
-                case 1: {
+                case tag_DoubleNumberFS: {
                         var thisx = (_DoubleNumberFS)this;
                         var objx = (_DoubleNumberFS)obj;
                         // The fast path covers ordered values. Any comparison with NaN fails all
@@ -51,7 +51,7 @@ namespace aldeTec.MathExpr {
                         // false sorts before true.
                         return thisx.doubleNumberFS2.CompareTo(objx.doubleNumberFS2);
                     }
-                case 2: {
+                case tag_IntegerNumberFS: {
                         var thisx = (_IntegerNumberFS)this;
                         var objx = (_IntegerNumberFS)obj;
                         // BigInt values are compared numerically through the F# comparer.
@@ -59,7 +59,7 @@ namespace aldeTec.MathExpr {
                         if (c != 0) return c;
                         return thisx.integerNumberFS2.CompareTo(objx.integerNumberFS2);
                     }
-                case 3: {
+                case tag_RationalNumberFS: {
                         var thisx = (_RationalNumberFS)this;
                         var objx = (_RationalNumberFS)obj;
                         // BigRat values are compared through the F# comparer as well.
@@ -67,14 +67,14 @@ namespace aldeTec.MathExpr {
                         if (c != 0) return c;
                         return thisx.rationalNumberFS2.CompareTo(objx.rationalNumberFS2);
                     }
-                case 4: {
+                case tag_ArrayExprFS: {
                         var thisx = (_ArrayExprFS)this;
                         var objx = (_ArrayExprFS)obj;
                         // The jagged array is compared structurally through the F# comparer, not
                         // by reference.
                         return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comparer, thisx.arrayExprFS1, objx.arrayExprFS1);
                     }
-                case 5: {
+                case tag_LetterSymFS: {
                         var thisx = (_LetterSymFS)this;
                         var objx = (_LetterSymFS)obj;
                         char x = thisx.letterSymFS1;
@@ -85,7 +85,7 @@ namespace aldeTec.MathExpr {
                         if (c != 0) return c;
                         return thisx.letterSymFS2.CompareTo(objx.letterSymFS2);
                     }
-                case 6: {
+                case tag_WordSymFS: {
                         var thisx = (_WordSymFS)this;
                         var objx = (_WordSymFS)obj;
                         // Ordinal comparison keeps the order independent of culture. A null string
@@ -94,7 +94,7 @@ namespace aldeTec.MathExpr {
                         if (c != 0) return c;
                         return thisx.wordSymFS2.CompareTo(objx.wordSymFS2);
                     }
-                case 7: {
+                case tag_WellKnownSymFS: {
                         var thisx = (_WellKnownSymFS)this;
                         var objx = (_WellKnownSymFS)obj;
                         WKSID x = thisx.wellKnownSymFS1;
@@ -103,7 +103,7 @@ namespace aldeTec.MathExpr {
                         // has no flag to break ties.
                         return x < y ? -1 : (x > y ? 1 : 0);
                     }
-                case 8: {
+                case tag_SubscriptFS: {
                         var thisx = (_SubscriptFS)this;
                         var objx = (_SubscriptFS)obj;
                         // The base expression is compared before the subscript expression.
@@ -111,7 +111,7 @@ namespace aldeTec.MathExpr {
                         if (c != 0) return c;
                         return thisx.subscriptFS2.CompareTo((object)objx.subscriptFS2, comparer);
                     }
-                case 9: {
+                case tag_ErrorMsgExprFS: {
                         var thisx = (_ErrorMsgExprFS)this;
                         var objx = (_ErrorMsgExprFS)obj;
                         // Error messages are compared ordinally, and they are the only field in
@@ -132,10 +132,10 @@ namespace aldeTec.MathExpr {
         public int GetHashCode(System.Collections.IEqualityComparer comp) {
             int acc = 0;
             switch (this.tag) {
-                case 0:
+                case tag_CompositeExprFS:
                 default: {
                         var thisx = (_CompositeExprFS)this;
-                        acc = 0;
+                        acc = tag_CompositeExprFS;
                         // Fields are mixed in reverse declaration order. Example: starting from 0
                         // with the flag true, the result is 0 + 0 + -1640531527 + 1 = -1640531526.
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.compositeExprFS3 ? 1 : 0));
@@ -145,72 +145,72 @@ namespace aldeTec.MathExpr {
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.compositeExprFS1.GetHashCode(comp)));
                         return acc;
                     }
-                case 1: {
+                case tag_DoubleNumberFS: {
                         var thisx = (_DoubleNumberFS)this;
-                        acc = 1;
+                        acc = tag_DoubleNumberFS;
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.doubleNumberFS2 ? 1 : 0));
                         // The double goes through the F# hash, so it agrees with the F# equality
                         // used for this case.
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, thisx.doubleNumberFS1)));
                         return acc;
                     }
-                case 2: {
+                case tag_IntegerNumberFS: {
                         var thisx = (_IntegerNumberFS)this;
-                        acc = 2;
+                        acc = tag_IntegerNumberFS;
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.integerNumberFS2 ? 1 : 0));
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, thisx.integerNumberFS1)));
                         return acc;
                     }
-                case 3: {
+                case tag_RationalNumberFS: {
                         var thisx = (_RationalNumberFS)this;
-                        acc = 3;
+                        acc = tag_RationalNumberFS;
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.rationalNumberFS2 ? 1 : 0));
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, thisx.rationalNumberFS1)));
                         return acc;
                     }
-                case 4: {
+                case tag_ArrayExprFS: {
                         var thisx = (_ArrayExprFS)this;
-                        acc = 4;
+                        acc = tag_ArrayExprFS;
                         // The array is hashed by its contents, so changing its elements after
                         // construction changes this hash.
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, thisx.arrayExprFS1)));
                         return acc;
                     }
-                case 5: {
+                case tag_LetterSymFS: {
                         var thisx = (_LetterSymFS)this;
-                        acc = 5;
+                        acc = tag_LetterSymFS;
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.letterSymFS2 ? 1 : 0));
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, thisx.letterSymFS1)));
                         return acc;
                     }
-                case 6: {
+                case tag_WordSymFS: {
                         var thisx = (_WordSymFS)this;
-                        acc = 6;
+                        acc = tag_WordSymFS;
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.wordSymFS2 ? 1 : 0));
                         // This uses string.GetHashCode directly, not the comparer that was passed
                         // in. A null word adds 0.
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.wordSymFS1 != null ? thisx.wordSymFS1.GetHashCode() : 0));
                         return acc;
                     }
-                case 7: {
+                case tag_WellKnownSymFS: {
                         var thisx = (_WellKnownSymFS)this;
-                        acc = 7;
+                        acc = tag_WellKnownSymFS;
                         // The enum's underlying integer is used directly as its hash.
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + ((int)thisx.wellKnownSymFS1));
                         return acc;
                     }
-                case 8: {
+                case tag_SubscriptFS: {
                         var thisx = (_SubscriptFS)this;
-                        acc = 8;
+                        acc = tag_SubscriptFS;
                         // The subscript is mixed in before the base, which is the reverse of the
                         // comparison order.
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.subscriptFS2.GetHashCode(comp)));
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.subscriptFS1.GetHashCode(comp)));
                         return acc;
                     }
-                case 9: {
+                case tag_ErrorMsgExprFS: {
                         var thisx = (_ErrorMsgExprFS)this;
-                        acc = 9;
+                        acc = tag_ErrorMsgExprFS;
                         // A null message adds 0, the same treatment as a null word.
                         acc = (((acc << 6) + (acc >> 2)) + -1640531527 + (thisx.errorMsgExprFS1 != null ? thisx.errorMsgExprFS1.GetHashCode() : 0));
                         return acc;
