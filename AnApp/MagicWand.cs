@@ -31,15 +31,12 @@ namespace AnApp
     public bool isSelected(int x,int y)
     {
       int offset = y * m_width + x;
-      bool isSelected = pixelWandStat[offset];
-      return isSelected;
+      return pixelWandStat[offset];
     }
     public void select(int seedx, int seedy)
     {
       int x, y;
       int rx, lx;
-      // Unused apart from the read; matching is by hue only.
-      rgbColor seedrgbcol = rgbPixels[m_width*seedy+seedx];
       hsvColor seedcol = hsvPixels[m_width*seedy+seedx];
       m_stack.Push(new XYCoord(seedx,seedy));
 

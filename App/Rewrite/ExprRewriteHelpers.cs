@@ -74,9 +74,7 @@ namespace App.Rewrite {
         }
         if (expr1.tag == ExprFS.tag_CompositeExprFS) {
           ExprFS._CompositeExprFS composite = (ExprFS._CompositeExprFS)expr1;
-          FSharpList<ExprFS> exprs = composite.compositeExprFS2;
-          FSharpOption<ExprFS> found = ListModule.TryFind<ExprFS>(new ExprMatchPredicate(this, expr2), exprs);
-          return found != null;
+          return ListModule.TryFind<ExprFS>(new ExprMatchPredicate(this, expr2), composite.compositeExprFS2) != null;
         }
         return false;
       }
@@ -147,13 +145,13 @@ namespace App.Rewrite {
       public override bool Invoke(T item) {
         // Once a match has been seen, every later item returns true, so this predicate reports
         // false only for the first matching item; all items before and after it pass.
-        if (Operators.op_Dereference<bool>(found)) {
+        if (found.Value) {
           return true;
         }
         // The match result is stored in the shared Ref, so the state persists across calls and
         // also across any other predicate holding the same Ref.
-        Operators.op_ColonEquals<bool>(found, LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<T>(item, expr));
-        return !Operators.op_Dereference<bool>(found);
+        found.Value = LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<T>(item, expr);
+        return !found.Value;
       }
     }
 
@@ -182,7 +180,7 @@ namespace App.Rewrite {
           FSharpOption<Unit> nary = ExprTransform.nAry(tupledArg.Value.Item1);
           if (nary != null && !tupledArg.Value.Item3) {
             FSharpList<ExprFS> subterms = tupledArg.Value.Item2;
-            return Operators.op_Append<ExprFS>(terms, ExprTransform.flat(subterms));
+            return ListModule.Append<ExprFS>(terms, ExprTransform.flat(subterms));
           }
         }
         return ListModule.Append<ExprFS>(terms, FSharpList<ExprFS>.Cons(exprfs, FSharpList<ExprFS>.Empty));
@@ -240,8 +238,7 @@ namespace App.Rewrite {
         Specializer = specializer;
       }
       public override Expr Invoke(Tuple<Expr, T> tupledArg) {
-        Expr expr = tupledArg.Item1;
-        return expr;
+        return tupledArg.Item1;
       }
     }
 

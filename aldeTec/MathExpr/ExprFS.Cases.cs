@@ -66,8 +66,7 @@ namespace aldeTec.MathExpr
         [SpecialName]
         internal object __DebugDisplay() {
             // A nested FSharpFunc formatter is built and then applied to this instance.
-            StringBuilder builder = new StringBuilder(ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ExprFS, string>>(new PrintfFormat<FSharpFunc<ExprFS, string>, Unit, string, string>("%+0.8A")).Invoke(this));
-            return builder;
+            return new StringBuilder(ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ExprFS, string>>(new PrintfFormat<FSharpFunc<ExprFS, string>, Unit, string, string>("%+0.8A")).Invoke(this));
         }
 
         [DebuggerNonUserCode, DebuggerBrowsable(DebuggerBrowsableState.Never)]

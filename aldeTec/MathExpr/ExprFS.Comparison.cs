@@ -26,7 +26,7 @@ namespace aldeTec.MathExpr {
                         var objx = (_CompositeExprFS)obj;
                         // The head expression is compared first, then the argument list, then the
                         // flag. This matches the field order in the case definition.
-                        c = thisx.compositeExprFS1.CompareTo((object)objx.compositeExprFS1, comparer);
+                        c = thisx.compositeExprFS1.CompareTo(objx.compositeExprFS1, comparer);
                         if (c != 0) return c;
                         // FSharpList comparison goes element by element, and a shorter list that
                         // is a prefix of a longer one sorts first.
@@ -107,9 +107,9 @@ namespace aldeTec.MathExpr {
                         var thisx = (_SubscriptFS)this;
                         var objx = (_SubscriptFS)obj;
                         // The base expression is compared before the subscript expression.
-                        c = thisx.subscriptFS1.CompareTo((object)objx.subscriptFS1, comparer);
+                        c = thisx.subscriptFS1.CompareTo(objx.subscriptFS1, comparer);
                         if (c != 0) return c;
-                        return thisx.subscriptFS2.CompareTo((object)objx.subscriptFS2, comparer);
+                        return thisx.subscriptFS2.CompareTo(objx.subscriptFS2, comparer);
                     }
                 case tag_ErrorMsgExprFS: {
                         var thisx = (_ErrorMsgExprFS)this;

@@ -153,10 +153,9 @@ namespace aldeTec.MathRecognizer
 
         public virtual void Offset(int x, int y)
         {
-            Symbol s;
             // Children, this symbol's own recognition and its strokes all get the full offset.
-            foreach (Symbol ss in Sub._syms) { s = ss; s.Offset(x, y); }
-            foreach (Symbol ss in Super._syms) { s = ss; s.Offset(x, y); }
+            foreach (Symbol s in Sub._syms) s.Offset(x, y);
+            foreach (Symbol s in Super._syms) s.Offset(x, y);
 
             r.Offset(x, y);
             foreach (Microsoft.Ink.Stroke st in r.strokes)
