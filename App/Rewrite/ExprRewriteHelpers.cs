@@ -16,13 +16,13 @@ namespace App.Rewrite {
       /// [a; b; c]. Any other term is appended as a single item.
       /// </summary>
       public override FSharpList<ExprFS> Invoke(FSharpList<ExprFS> terms, ExprFS exprfs) {
-        FSharpOption<Tuple<ExprFS, FSharpList<ExprFS>, bool>> tupledArg = ExprTransform.nAryOp(exprfs);
-        if (tupledArg != null) {
-          FSharpOption<Unit> nary = ExprTransform.nAry(tupledArg.Value.Item1);
+        FSharpOption<Tuple<ExprFS, FSharpList<ExprFS>, bool>> naryOp = ExprTransform.nAryOp(exprfs);
+        if (naryOp != null) {
+          FSharpOption<Unit> nary = ExprTransform.nAry(naryOp.Value.Item1);
           // If the third tuple item is true, the term is not spliced, even under an n-ary
           // operator; it is kept whole.
-          if (nary != null && !tupledArg.Value.Item3) {
-            FSharpList<ExprFS> subterms = tupledArg.Value.Item2;
+          if (nary != null && !naryOp.Value.Item3) {
+            FSharpList<ExprFS> subterms = naryOp.Value.Item2;
             // Appending to the end of the accumulator each step copies the accumulator, so
             // flattening costs time quadratic in the number of terms.
             return ListModule.Append<ExprFS>(terms, ListModule.Fold<ExprFS, FSharpList<ExprFS>>(this, FSharpList<ExprFS>.Empty, subterms));
@@ -175,11 +175,11 @@ namespace App.Rewrite {
       /// subterms to ExprTransform.flat.
       /// </summary>
       public override FSharpList<ExprFS> Invoke(FSharpList<ExprFS> terms, ExprFS exprfs) {
-        FSharpOption<Tuple<ExprFS, FSharpList<ExprFS>, bool>> tupledArg = ExprTransform.nAryOp(exprfs);
-        if (tupledArg != null) {
-          FSharpOption<Unit> nary = ExprTransform.nAry(tupledArg.Value.Item1);
-          if (nary != null && !tupledArg.Value.Item3) {
-            FSharpList<ExprFS> subterms = tupledArg.Value.Item2;
+        FSharpOption<Tuple<ExprFS, FSharpList<ExprFS>, bool>> naryOp = ExprTransform.nAryOp(exprfs);
+        if (naryOp != null) {
+          FSharpOption<Unit> nary = ExprTransform.nAry(naryOp.Value.Item1);
+          if (nary != null && !naryOp.Value.Item3) {
+            FSharpList<ExprFS> subterms = naryOp.Value.Item2;
             return ListModule.Append<ExprFS>(terms, ExprTransform.flat(subterms));
           }
         }
